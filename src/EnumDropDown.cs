@@ -29,11 +29,10 @@ namespace Sellerix.Extensions.EnumByString.Editor
             _selected = selected;
             _callback = callback;
 
-            // Keyed by value, so an enum with two names for the same number throws on Add.
             _names = new Dictionary<Enum, string>();
             foreach (Enum e in Enum.GetValues(type))
             {
-                _names.Add(e, Enum.GetName(type, e));
+                _names[e] = Enum.GetName(type, e);
             }
         }
 
