@@ -43,8 +43,8 @@ namespace Sellerix.Extensions.EnumByString.Editor
             void Apply(Enum item, bool apply)
             {
                 strProp.stringValue = item.ToString();
-                // Convert.ToInt32 overflows for enums whose values do not fit in an int.
-                intProp.intValue = Convert.ToInt32(item);
+                // The field is an int, so a wider number keeps its low 32 bits.
+                intProp.intValue = unchecked((int)Convert.ToInt64(item));
 
                 if (apply)
                 {
