@@ -9,7 +9,7 @@ namespace Sellerix.Extensions.EnumByString.Editor
     internal class EnumDropDown : EditorWindow
     {
         private string _filter;
-        private Vector2 _scrolPosition;
+        private Vector2 _scrollPosition;
 
         private Type _type;
         private Enum _selected;
@@ -44,11 +44,11 @@ namespace Sellerix.Extensions.EnumByString.Editor
             // Update list scroll position
             if (searchChanged)
             {
-                _scrolPosition = GetScrollPosition(_selected, elements);
+                _scrollPosition = GetScrollPosition(_selected, elements);
             }
 
             // Show the list
-            _scrolPosition = EditorGUILayout.BeginScrollView(_scrolPosition);
+            _scrollPosition = EditorGUILayout.BeginScrollView(_scrollPosition);
             foreach (var element in elements)
             {
                 DrawItem(element);
