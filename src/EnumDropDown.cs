@@ -115,7 +115,6 @@ namespace Sellerix.Extensions.EnumByString.Editor
 
         private Vector2 GetScrollPosition(Enum selected, (Enum item, string name)[] elements)
         {
-            var name = Enum.GetName(_type, selected);
             var index = Array.FindIndex(elements, e => e.item.Equals(selected));
             // If the selection is filtered out, scrolling goes to the top.
             if (index == -1) index = 0;
