@@ -11,7 +11,6 @@ namespace Sellerix.Extensions.EnumByString.Editor
         private string _filter;
         private Vector2 _scrollPosition;
 
-        private Type _type;
         private Enum _selected;
         private Dictionary<Enum, string> _names;
         private Action<Enum> _callback;
@@ -25,7 +24,6 @@ namespace Sellerix.Extensions.EnumByString.Editor
 
         private void Set(Type type, Enum selected, Action<Enum> callback)
         {
-            _type = type;
             _selected = selected;
             _callback = callback;
 
